@@ -1,0 +1,120 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.CompilerServices;
+using System.Security;
+using cm;
+using gx;
+
+internal class Module {
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern uint wcslen(ushort* p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int FreeMemory(void* p0);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int ReallocMemory(void** p0, int p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int OpenModule(_gxHANDLE* p0, ushort* p1, ushort* p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern ushort* wcsncpy(ushort* p0, ushort* p1, uint p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int FindFirst(_gxHANDLE p0, _gxIMAGE* p1, cmNP** p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int FindNext(_gxHANDLE p0, cmNP** p1);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int SetError(int p0, ushort* p1, sbyte* p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern int AppendError(int p0, int p1, ushort* p2, sbyte* p3);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void* memset(void* p0, int p1, uint p2);
+
+    [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
+    [SuppressUnmanagedCodeSecurity]
+    public unsafe static extern void* memcpy(void* p0, void* p1, uint p2);
+
+    public unsafe static Array GX_MAKESTRINGARRAY(ushort* str) {
+        ushort* ptr = str;
+        int num = 0;
+        // An empty or all-zero first character yields a zero-length array, and the slicing loop
+        // never runs.
+        if (*ptr != 0) {
+            while (*ptr != 0) {
+                if (*ptr == 10) {
+                    num++;
+                }
+                // Always advances one UTF-16 unit, since 2/sizeof(ushort) is 1.
+                ptr += 2/sizeof(ushort);
+            }
+            // A final line without a trailing line feed still counts; for "a\nb" this gives 2, for
+            // "a\n" it gives 1.
+            if (*(ushort*)((byte*)ptr - 2) != 10) {
+                num++;
+            }
+        }
+        Array array = Array.CreateInstance(typeof(string), num);
+        int num3 = 0;
+        // Each line is cut to at most 1023 characters.
+        uint num2 = 1023;
+        ptr = str;
+        while (num3 < num) {
+            // Scans to the end of the current line, stopping at CR, LF or the terminator.
+            while (*ptr != 0 && *ptr != 13 && *ptr != 10) {
+                ptr += 2/sizeof(ushort);
+            }
+            // Byte distance halved gives the character count; for a 10-byte span this is 5.
+            int num4 = (int)((byte*)ptr - (byte*)str) >> 1;
+            if (num4 > num2) {
+                num4 = (int)num2;
+            }
+            array.SetValue(str != null ? Marshal.PtrToStringUni((IntPtr)str, num4) : null, num3);
+            // CR is skipped before LF so that CRLF endings count as one break and leave no empty
+            // entry.
+            if (*ptr == 13) {
+                ptr += 2/sizeof(ushort);
+            }
+            if (*ptr == 10) {
+                ptr += 2/sizeof(ushort);
+            }
+            str = ptr;
+            num3++;
+        }
+        return array;
+    }
+
+    public unsafe static string[] GX_PUTGSTRINGARRAY(ushort** array, int nitems, [MarshalAs(UnmanagedType.U1)] bool free) {
+        int num = 0;
+        string[] array2 = new string[nitems];
+        for (int i = 0; i < nitems; i++) {
+            // A null entry gives length 0 and a null string in the result, not an empty one.
+            int num2 = (int)((*(array + num) != null) ? wcslen(*(array + num)) : 0);
+            ushort* ptr = *(array + num);
+            int num3 = num2;
+            array2[i] = ptr != null ? Marshal.PtrToStringUni((IntPtr)ptr, num3) : null;
+            num++;
+        }
+        // Only the pointer array is freed here; the strings it points to are not freed by this
+        // call.
+        if (free && array != null) {
+            FreeMemory(array);
+        }
+        return array2;
+    }
+}
