@@ -19,6 +19,9 @@ namespace cm {
             }
             base.Dispose();
         }
+        private unsafe bool _NoResultCheck() {
+            return panprresult != null;
+        }
         public unsafe string GetText() {
             // The text pointer at offset 72 is read as a 32-bit value, so this layout assumes a
             // 32-bit process.
