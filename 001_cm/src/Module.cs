@@ -6,46 +6,57 @@ using cm;
 using gx;
 
 internal class Module {
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern uint wcslen(ushort* p0);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int FreeMemory(void* p0);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int ReallocMemory(void** p0, int p1);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int OpenModule(_gxHANDLE* p0, ushort* p1, ushort* p2);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern ushort* wcsncpy(ushort* p0, ushort* p1, uint p2);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int FindFirst(_gxHANDLE p0, _gxIMAGE* p1, cmNP** p2);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int FindNext(_gxHANDLE p0, cmNP** p1);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int SetError(int p0, ushort* p1, sbyte* p2);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern int AppendError(int p0, int p1, ushort* p2, sbyte* p3);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void* memset(void* p0, int p1, uint p2);
 
+    [DllImport("gx")]
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
     public unsafe static extern void* memcpy(void* p0, void* p1, uint p2);

@@ -7,6 +7,11 @@ using gx;
 namespace cm {
     public partial class cmAnpr : gxHandle, IDisposable {
         private unsafe cmNP* panprresult;
+        public unsafe cmAnpr() {
+            fixed (_gxHANDLE* h = &_handle) {
+                Module.OpenModule(h, null, null);
+            }
+        }
         /// <summary>
         /// Frees the native result before the base handle is released, and clears the pointer so a
         /// second Dispose does not free it twice.
@@ -18,6 +23,18 @@ namespace cm {
                 panprresult = null;
             }
             base.Dispose();
+        }
+        public unsafe bool FindFirst(_gxIMAGE* image) {
+            fixed (cmNP** result = &panprresult) {
+                Module.FindFirst(_handle, image, result);
+            }
+            return panprresult != null;
+        }
+        public unsafe bool FindNext() {
+            fixed (cmNP** result = &panprresult) {
+                Module.FindNext(_handle, result);
+            }
+            return panprresult != null;
         }
         private unsafe bool _NoResultCheck() {
             return panprresult != null;
