@@ -20,6 +20,9 @@ public class AnprTests {
                 Assert.Equal("ABC123", anpr.GetText());
                 Assert.Equal(6, anpr.GetNCharacters());
                 Assert.Equal(100, anpr.GetConfidence());
+                Assert.Equal(1, anpr.GetType());
+                Assert.Equal(0, anpr.GetColor());
+                Assert.Equal(0xFFFFFF, anpr.GetBkColor());
                 Assert.True(anpr.FindNext());
                 Assert.Equal("XY-9", anpr.GetText());
                 Assert.Equal(4, anpr.GetNTips());
