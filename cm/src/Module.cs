@@ -71,8 +71,7 @@ internal class Module {
                 if (*ptr == 10) {
                     num++;
                 }
-                // Always advances one UTF-16 unit, since 2/sizeof(ushort) is 1.
-                ptr += 2/sizeof(ushort);
+                ptr++;
             }
             // A final line without a trailing line feed still counts; for "a\nb" this gives 2, for
             // "a\n" it gives 1.
@@ -88,7 +87,7 @@ internal class Module {
         while (num3 < num) {
             // Scans to the end of the current line, stopping at CR, LF or the terminator.
             while (*ptr != 0 && *ptr != 13 && *ptr != 10) {
-                ptr += 2/sizeof(ushort);
+                ptr++;
             }
             // Byte distance halved gives the character count; for a 10-byte span this is 5.
             int num4 = (int)((byte*)ptr - (byte*)str) >> 1;
@@ -99,10 +98,10 @@ internal class Module {
             // CR is skipped before LF so that CRLF endings count as one break and leave no empty
             // entry.
             if (*ptr == 13) {
-                ptr += 2/sizeof(ushort);
+                ptr++;
             }
             if (*ptr == 10) {
-                ptr += 2/sizeof(ushort);
+                ptr++;
             }
             str = ptr;
             num3++;
