@@ -63,38 +63,38 @@ internal class Module {
 
     public unsafe static Array GX_MAKESTRINGARRAY(ushort* str) {
         ushort* ptr = str;
-        int num = 0;
+        int count = 0;
         // An empty or all-zero first character yields a zero-length array, and the slicing loop
         // never runs.
         if (*ptr != 0) {
             while (*ptr != 0) {
                 if (*ptr == 10) {
-                    num++;
+                    count++;
                 }
                 ptr++;
             }
             // A final line without a trailing line feed still counts; for "a\nb" this gives 2, for
             // "a\n" it gives 1.
             if (*(ushort*)((byte*)ptr - 2) != 10) {
-                num++;
+                count++;
             }
         }
-        Array array = Array.CreateInstance(typeof(string), num);
-        int num3 = 0;
+        Array array = Array.CreateInstance(typeof(string), count);
+        int index = 0;
         // Each line is cut to at most 1023 characters.
-        uint num2 = 1023;
+        int maxLength = 1023;
         ptr = str;
-        while (num3 < num) {
+        while (index < count) {
             // Scans to the end of the current line, stopping at CR, LF or the terminator.
             while (*ptr != 0 && *ptr != 13 && *ptr != 10) {
                 ptr++;
             }
             // Byte distance halved gives the character count; for a 10-byte span this is 5.
-            int num4 = (int)((byte*)ptr - (byte*)str) >> 1;
-            if (num4 > num2) {
-                num4 = (int)num2;
+            int length = (int)((byte*)ptr - (byte*)str) >> 1;
+            if (length > maxLength) {
+                length = maxLength;
             }
-            array.SetValue(str != null ? Marshal.PtrToStringUni((IntPtr)str, num4) : null, num3);
+            array.SetValue(str != null ? Marshal.PtrToStringUni((IntPtr)str, length) : null, index);
             // CR is skipped before LF so that CRLF endings count as one break and leave no empty
             // entry.
             if (*ptr == 13) {
@@ -104,7 +104,7 @@ internal class Module {
                 ptr++;
             }
             str = ptr;
-            num3++;
+            index++;
         }
         return array;
     }
