@@ -110,15 +110,12 @@ internal class Module {
     }
 
     public unsafe static string[] GX_PUTGSTRINGARRAY(ushort** array, int nitems, [MarshalAs(UnmanagedType.U1)] bool free) {
-        int num = 0;
         string[] array2 = new string[nitems];
         for (int i = 0; i < nitems; i++) {
             // A null entry gives length 0 and a null string in the result, not an empty one.
-            int num2 = (int)((*(array + num) != null) ? wcslen(*(array + num)) : 0);
-            ushort* ptr = *(array + num);
-            int num3 = num2;
-            array2[i] = ptr != null ? Marshal.PtrToStringUni((IntPtr)ptr, num3) : null;
-            num++;
+            int length = (int)(array[i] != null ? wcslen(array[i]) : 0);
+            ushort* ptr = array[i];
+            array2[i] = ptr != null ? Marshal.PtrToStringUni((IntPtr)ptr, length) : null;
         }
         // Only the pointer array is freed here; the strings it points to are not freed by this
         // call.
